@@ -1,0 +1,7 @@
+namespace MedicalManage.Constant
+{
+    public static class LogTypeConstant
+    {
+        public const string LogTypeService = "Service";
+    }
+}
