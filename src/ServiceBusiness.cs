@@ -109,9 +109,17 @@ namespace MedicalManage.Business.Common
             {
                 redisPassword = "REDIS_PASSWORD_PLACEHOLDER";
             }
-            client.Auth(redisPassword);
-            // Select switches to the numbered database, 0 unless the caller passes another index.
-            client.Select(index);
+            try
+            {
+                client.Auth(redisPassword);
+                // Select switches to the numbered database, 0 unless the caller passes another index.
+                client.Select(index);
+            }
+            catch
+            {
+                client.Dispose();
+                throw;
+            }
             return client;
         }
         #endregion 

@@ -44,7 +44,7 @@ namespace Sider
             var reply = reader.ReadLine();
             if (reply == null || reply.StartsWith("-"))
             {
-                throw new InvalidOperationException(reply ?? "Redis closed the connection");
+                throw new InvalidOperationException(reply);
             }
         }
     }

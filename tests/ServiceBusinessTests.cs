@@ -83,8 +83,8 @@ namespace MedicalManage.Tests
         [Fact]
         public void RedisClientSelectsTheDatabase()
         {
-            new TestService().Redis(1);
             Assert.Throws<InvalidOperationException>(() => new TestService().Redis(99));
+            new TestService().Redis(1);
         }
     }
 }
