@@ -88,21 +88,21 @@ namespace MedicalManage.Business.Common
         /// </summary>
         protected RedisClient GetRedisClient(int index = 0)
         {
-            var redisClient = ConfigurationManager.AppSettings["RedisIp"];
+            var redisIp = ConfigurationManager.AppSettings["RedisIp"];
             var redisPort = 6379;
-            var resdisClientPort = ConfigurationManager.AppSettings["RedisPort"];
+            var redisPortSetting = ConfigurationManager.AppSettings["RedisPort"];
             var redisPassword = ConfigurationManager.AppSettings["RedisPassword"];
-            if (String.IsNullOrWhiteSpace(redisClient))
+            if (String.IsNullOrWhiteSpace(redisIp))
             {
-                redisClient = "localhost";
+                redisIp = "localhost";
             }
             // A non-numeric RedisPort setting makes Int32.Parse throw here, before any connection
             // is made; an absent or blank setting keeps 6379.
-            if (!String.IsNullOrWhiteSpace(resdisClientPort))
+            if (!String.IsNullOrWhiteSpace(redisPortSetting))
             {
-                redisPort = Int32.Parse(resdisClientPort);
+                redisPort = Int32.Parse(redisPortSetting);
             }
-            var client = new RedisClient(redisClient, redisPort);
+            var client = new RedisClient(redisIp, redisPort);
             // A password is always sent, so Auth runs on every connection even when no password is
             // configured.
             if (String.IsNullOrWhiteSpace(redisPassword))
